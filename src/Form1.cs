@@ -481,7 +481,7 @@ namespace SURUGANOKAZE {
                 // requested.
                 for (int j = StartPage; j < EndPage; j++){
                     // HTMLデータ取得
-                    checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ HTML取得中:" + j + "ページ目]"));
+                    CheckedListBoxSetOneLine(i,(" … [ HTML取得中:" + j + "ページ目]"));
                     // Both placeholders are always substituted, so CategoryID[sgdl.category] is
                     // read even in keyword mode, where category stays 0 and needs at least one
                     // category loaded.
@@ -493,19 +493,19 @@ namespace SURUGANOKAZE {
                     }
                     // HTMLデータ取得失敗時
                     if (html == "") {
-                        checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ データ取得失敗 ]"));
+                        CheckedListBoxSetOneLine(i,(" … [ データ取得失敗 ]"));
                         // A failed page is skipped and the next page is tried, so a failure run
                         // can continue until EndPage without saving.
                         continue;
                     }
                     // HTMLデータ取得成功時
                     // HTMLを解析
-                    checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ データ解析開始 ]"));
+                    CheckedListBoxSetOneLine(i,(" … [ データ解析開始 ]"));
                     // 取得したHTMLを解析
                     tmp_listsalldata = AnalaysHtml(html);
                     // データが取れなかった場合処理を抜ける (初めて)
                     if (tmp_listsalldata == null && tmp_salldata.Count <= 0) {
-                        checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ データ解析失敗 ]"));
+                        CheckedListBoxSetOneLine(i,(" … [ データ解析失敗 ]"));
                         break;
                     }
                     // 取得結果をリストに格納
@@ -517,7 +517,7 @@ namespace SURUGANOKAZE {
                         // データが取れなかった場合抜ける (残りのデータか、今までに取れたデータが)
                         // もしくは
                         // 取得件数が設定値を超えた場合抜ける
-                        checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ CSV保存中:" + tmp_salldata.Count + "件 ]"));
+                        CheckedListBoxSetOneLine(i,(" … [ CSV保存中:" + tmp_salldata.Count + "件 ]"));
                         dt = DateTime.Now;
                         // The file name is the entry's display text plus the current time with '/'
                         // and ':' removed; for example "2024/01/05 12:30:00" becomes "20240105
@@ -525,18 +525,18 @@ namespace SURUGANOKAZE {
                         file_name = CheckedListBoxReflashOneLine(i) + dt.ToString().Replace("/","").Replace(":","") + ".csv";
                         if (OutCSV(tmp_salldata,file_name)) {
                             //CSV出力成功時
-                            checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ 完了:" + tmp_salldata.Count + "件 ]"));
+                            CheckedListBoxSetOneLine(i,(" … [ 完了:" + tmp_salldata.Count + "件 ]"));
                             break;
                         }
                         else {
                             //CSV出力失敗時
-                            checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ CSV保存失敗 ]"));
+                            CheckedListBoxSetOneLine(i,(" … [ CSV保存失敗 ]"));
                             break;
                         }
                     }
                     else {
                         // 継続
-                        checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,(" … [ データ解析中:" + tmp_salldata.Count + "件 ]"));
+                        CheckedListBoxSetOneLine(i,(" … [ データ解析中:" + tmp_salldata.Count + "件 ]"));
                     }
                 } // ページによるループ判定、ここまで
             } // 任意のリストのループ判定、ここまで
@@ -582,8 +582,15 @@ namespace SURUGANOKAZE {
         private void CheckedListBoxReflash(string arg_str) {
             // Every row is rewritten, and the suffix is added only to checked rows.
             for (int i = 0; i < GetDataList.Count; i++) {
-                checkedListBox_main.Items[i] = CheckedListBoxReflashOneLine(i,arg_str);
+                CheckedListBoxSetOneLine(i,arg_str);
             }
+        }
+
+        // 一行分の表示文字列を変更 (チェック状態は保持)
+        private void CheckedListBoxSetOneLine(int arg_num,string arg_str) {
+            bool flg_check = checkedListBox_main.GetItemChecked(arg_num);
+            checkedListBox_main.Items[arg_num] = CheckedListBoxReflashOneLine(arg_num,arg_str);
+            checkedListBox_main.SetItemChecked(arg_num,flg_check);
         }
 
         // 一行分の表示文字列を作成
