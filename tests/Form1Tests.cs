@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using ShopStub;
-using SURUGANOKAZE;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,14 +16,17 @@ namespace SURUGANOKAZE.Tests {
     public class Form1Tests : IDisposable {
         static readonly Encoding ShiftJIS = Encoding.GetEncoding("Shift_JIS");
         readonly string dir = Path.Combine(Path.GetTempPath(),Path.GetRandomFileName());
+        readonly ShopServer server = new ShopServer("http://127.0.0.1:18080/");
 
         public Form1Tests() {
             Directory.CreateDirectory(dir);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"suruganokaze_system.ini"),Path.Combine(dir,"suruganokaze_system.ini"));
             Directory.SetCurrentDirectory(dir);
+            server.Start();
         }
 
         public void Dispose() {
+            server.Stop();
             foreach (Form form in new ArrayList(Application.OpenForms)) {
                 form.Dispose();
             }
@@ -208,63 +210,42 @@ namespace SURUGANOKAZE.Tests {
 
         [Fact]
         public void GetData_CategoryAndKeywordEntries_WriteOneCsvEach() {
-            ShopServer server = new ShopServer("http://127.0.0.1:18080/");
-            server.Start();
-            try {
-                Form1 form = Open();
-                Add(form,0,"ゲーム","20件");
-                Add(form,1,"風","100件");
-                Find<Button>(form,"button1").PerformClick();
-                GetData(form);
-                // ゲームは3ページ目で、キーワードは2ページ目 (空) で終わる
-                Assert.Equal(Expected(item => item.category == "1",10),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
-                Assert.Equal(Expected(item => item.title.Contains("風"),10),Csv("【キーワード】風 【取得件数】100件"));
-                Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】20件 … [ 完了:10件 ]","【キーワード】風 【取得件数】100件 … [ 完了:4件 ]" },Rows(form));
-            }
-            finally {
-                server.Stop();
-            }
+            Form1 form = Open();
+            Add(form,0,"ゲーム","20件");
+            Add(form,1,"風","100件");
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            // ゲームは3ページ目で、キーワードは2ページ目 (空) で終わる
+            Assert.Equal(Expected(item => item.category == "1",20),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
+            Assert.Equal(Expected(item => item.title.Contains("風"),100),Csv("【キーワード】風 【取得件数】100件"));
+            Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】20件 … [ 完了:10件 ]","【キーワード】風 【取得件数】100件 … [ 完了:4件 ]" },Rows(form));
         }
 
         [Fact]
         public void GetData_CountStopsAtThePageThatReachesIt() {
-            ShopServer server = new ShopServer("http://127.0.0.1:18080/");
-            server.Start();
-            try {
-                Form1 form = Open();
-                Add(form,0,"ゲーム","5件");
-                Find<Button>(form,"button1").PerformClick();
-                GetData(form);
-                Assert.Equal(Expected(item => item.category == "1",2 * ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】5件"));
-                Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】5件 … [ 完了:8件 ]" },Rows(form));
-            }
-            finally {
-                server.Stop();
-            }
+            Form1 form = Open();
+            Add(form,0,"ゲーム","5件");
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            Assert.Equal(Expected(item => item.category == "1",2 * ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】5件"));
+            Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】5件 … [ 完了:8件 ]" },Rows(form));
         }
 
         [Fact]
         public void Cancel_DuringFetch_StopsIt() {
-            ShopServer server = new ShopServer("http://127.0.0.1:18080/");
-            server.Start();
-            try {
-                Form1 form = Open();
-                Add(form,0,"ゲーム","100件");
-                Add(form,1,"風","100件");
-                Find<Button>(form,"button1").PerformClick();
-                Button button = Find<Button>(form,"button_getdata");
-                button.PerformClick();
-                Assert.Equal("キャンセル",button.Text);
-                button.PerformClick();
-                string[] plain = { "【カテゴリ】ゲーム 【取得件数】100件","【キーワード】風 【取得件数】100件" };
-                Pump(() => Rows(form).SequenceEqual(plain));
-                Assert.Equal(plain,Rows(form));
-                Assert.Equal("データ取得",button.Text);
-                Assert.Empty(Directory.GetFiles(".","*.csv"));
-            }
-            finally {
-                server.Stop();
-            }
+            Form1 form = Open();
+            Add(form,0,"ゲーム","100件");
+            Add(form,1,"風","100件");
+            Find<Button>(form,"button1").PerformClick();
+            Button button = Find<Button>(form,"button_getdata");
+            button.PerformClick();
+            Assert.Equal("キャンセル",button.Text);
+            button.PerformClick();
+            string[] plain = { "【カテゴリ】ゲーム 【取得件数】100件","【キーワード】風 【取得件数】100件" };
+            Pump(() => Rows(form).SequenceEqual(plain));
+            Assert.Equal(plain,Rows(form));
+            Assert.Equal("データ取得",button.Text);
+            Assert.Empty(Directory.GetFiles(".","*.csv"));
         }
 
         [Fact]
