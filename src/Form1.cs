@@ -422,7 +422,7 @@ namespace SURUGANOKAZE {
 
         // データ取得/キャンセル
         private void button_getdata_Click(object sender,EventArgs e) {
-            if (!CheckForInternetConnection()) {
+            if (button_getdata.Text != "キャンセル" && !CheckForInternetConnection()) {
                 MessageBox.Show("インターネットに接続できません。","エラー",MessageBoxButtons.OK,MessageBoxIcon.Error);
                 return;
             }
@@ -430,8 +430,9 @@ namespace SURUGANOKAZE {
             // cancel.
             if (button_getdata.Text == "キャンセル") {
                 ButtonEnabled(false);
+                // 取得中のループが終わるまで再開させない (GetDataDo の最後で有効に戻す)
+                button_getdata.Enabled = false;
                 GetDataCanncel();
-                ButtonEnabled(true);
             }
             else {
                 if (checkedListBox_main.CheckedItems.Count > 0) {
@@ -485,7 +486,7 @@ namespace SURUGANOKAZE {
                     // Both placeholders are always substituted, so CategoryID[sgdl.category] is
                     // read even in keyword mode, where category stays 0 and needs at least one
                     // category loaded.
-                    html = await GetHtml(baseurl.Replace("<CATEGORY>",CategoryID[sgdl.category]).Replace("<KEYWORD>",(sgdl.keyword)).Replace("<PAGE>",j.ToString()));
+                    html = await GetHtml(baseurl.Replace("<CATEGORY>",CategoryID[sgdl.category]).Replace("<KEYWORD>",WebUtility.UrlEncode(sgdl.keyword)).Replace("<PAGE>",j.ToString()));
                     // キャンセル時
                     if (button_getdata.Text == "データ取得") {
                         CheckedListBoxReflash();
@@ -494,9 +495,11 @@ namespace SURUGANOKAZE {
                     // HTMLデータ取得失敗時
                     if (html == "") {
                         CheckedListBoxSetOneLine(i,(" … [ データ取得失敗 ]"));
-                        // A failed page is skipped and the next page is tried, so a failure run
-                        // can continue until EndPage without saving.
-                        continue;
+                        // A failed page is skipped and the next page is tried; a failed last page
+                        // still saves what the earlier pages gave.
+                        if (j < EndPage - 1 || tmp_salldata.Count <= 0) {
+                            continue;
+                        }
                     }
                     // HTMLデータ取得成功時
                     // HTMLを解析
@@ -513,16 +516,18 @@ namespace SURUGANOKAZE {
                         tmp_salldata.AddRange(tmp_listsalldata);             // 今のページのHTMLを解析したものを、一時パースリストに格納
                     }
                     // ページによるループ判定
-                    if (tmp_listsalldata == null || tmp_salldata.Count <= 0 || tmp_salldata.Count >= GetNum[sgdl.getnum]) {
+                    if (tmp_listsalldata == null || tmp_salldata.Count <= 0 || tmp_salldata.Count >= GetNum[sgdl.getnum] || j >= EndPage - 1) {
                         // データが取れなかった場合抜ける (残りのデータか、今までに取れたデータが)
                         // もしくは
                         // 取得件数が設定値を超えた場合抜ける
+                        // もしくは
+                        // 最後のページの場合抜ける
                         CheckedListBoxSetOneLine(i,(" … [ CSV保存中:" + tmp_salldata.Count + "件 ]"));
                         dt = DateTime.Now;
-                        // The file name is the entry's display text plus the current time with '/'
-                        // and ':' removed; for example "2024/01/05 12:30:00" becomes "20240105
-                        // 123000".
-                        file_name = CheckedListBoxReflashOneLine(i) + dt.ToString().Replace("/","").Replace(":","") + ".csv";
+                        // The file name is the entry's display text, with characters not allowed in
+                        // file names replaced by '_', plus the current time with '/' and ':' removed;
+                        // for example "2024/01/05 12:30:00" becomes "20240105 123000".
+                        file_name = string.Join("_",CheckedListBoxReflashOneLine(i).Split(Path.GetInvalidFileNameChars())) + dt.ToString().Replace("/","").Replace(":","") + ".csv";
                         if (OutCSV(tmp_salldata,file_name)) {
                             //CSV出力成功時
                             CheckedListBoxSetOneLine(i,(" … [ 完了:" + tmp_salldata.Count + "件 ]"));
@@ -541,10 +546,11 @@ namespace SURUGANOKAZE {
                 } // ページによるループ判定、ここまで
             } // 任意のリストのループ判定、ここまで
 
-            // Restores the idle caption and controls once all entries finish, even if a cancel
-            // already did so.
+            // Restores the idle caption and controls once all entries finish or a cancel is
+            // seen; a cancel leaves them disabled until then.
             button_getdata.Text = "データ取得";
             ButtonEnabled(true);
+            button_getdata.Enabled = true;
         }
 
         // ボタンの有効化
@@ -697,9 +703,12 @@ namespace SURUGANOKAZE {
             // Title
             tmp_matchcollection = Regex.Matches(arc_html,GetTITLE);
             int count = 0;
-            // Titles are paired with prices by position; more title matches than price matches
-            // throw ArgumentOutOfRangeException.
+            // Titles are paired with prices by position; title matches beyond the price matches
+            // are ignored.
             foreach (Match match in tmp_matchcollection) {
+                if (count >= tmp_salldata.Count) {
+                    break;
+                }
                 Console.WriteLine(tmp_salldata.Count + " @ " + count + " @ " + tmp_salldata[count].price + " @ " + match.Groups["title"].Value);
                 SallData arr_tmp = tmp_salldata[count];
                 arr_tmp.title = match.Groups["title"].Value;
@@ -709,8 +718,12 @@ namespace SURUGANOKAZE {
             // Date
             tmp_matchcollection = Regex.Matches(arc_html,GetDATE);
             count = 0;
-            // Dates are paired by position too; fewer matches leave later rows with a null date.
+            // Dates are paired by position too; fewer matches leave later rows with a null date,
+            // and extra matches are ignored.
             foreach (Match match in tmp_matchcollection) {
+                if (count >= tmp_salldata.Count) {
+                    break;
+                }
                 SallData arr_tmp = tmp_salldata[count];
                 arr_tmp.salldate = match.Groups["date"].Value;
                 tmp_salldata[count] = arr_tmp;

@@ -232,6 +232,38 @@ namespace SURUGANOKAZE.Tests {
         }
 
         [Fact]
+        public void GetData_LastPageBelowCount_SavesWhatWasFetched() {
+            string ini = File.ReadAllText("suruganokaze_system.ini",ShiftJIS).Replace("ENDPAGE=100","ENDPAGE=3");
+            File.WriteAllText("suruganokaze_system.ini",ini,ShiftJIS);
+            Form1 form = Open();
+            Add(form,0,"ゲーム","20件");
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            Assert.Equal(Expected(item => item.category == "1",2 * ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
+            form.Dispose();
+            File.Delete(Directory.GetFiles(".","*.csv")[0]);
+
+            // 最後のページ (2ページ目) を閉じたポートに向ける
+            File.WriteAllText("suruganokaze_system.ini",ini.Replace("http://127.0.0.1:18080/search?category","http://127.0.0.1:<PAGE>8080/search?category"),ShiftJIS);
+            form = Open();
+            Add(form,0,"ゲーム","20件");
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            Assert.Equal(Expected(item => item.category == "1",ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
+        }
+
+        [Fact]
+        public void GetData_MoreTitlesThanPrices_Finishes() {
+            // ページの <title> も拾うので、販売名が値段より1つ多い
+            File.WriteAllText("suruganokaze_system.ini",File.ReadAllText("suruganokaze_system.ini",ShiftJIS).Replace("GETTITLE=<p class=\"title\">(?<title>[^<]*)</p>","GETTITLE=title\"?>(?<title>[^<]+)<"),ShiftJIS);
+            Form1 form = Open();
+            Add(form,0,"ゲーム","20件");
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】20件 … [ 完了:10件 ]" },Rows(form));
+        }
+
+        [Fact]
         public void Cancel_DuringFetch_StopsIt() {
             Form1 form = Open();
             Add(form,0,"ゲーム","100件");
@@ -241,8 +273,12 @@ namespace SURUGANOKAZE.Tests {
             button.PerformClick();
             Assert.Equal("キャンセル",button.Text);
             button.PerformClick();
+            // 取得中の要求が戻るまでは、削除も再開もできない
+            Find<CheckedListBox>(form,"checkedListBox_main").SelectedIndex = 0;
+            Find<Button>(form,"button_delete").PerformClick();
+            button.PerformClick();
+            Pump(() => button.Enabled);
             string[] plain = { "【カテゴリ】ゲーム 【取得件数】100件","【キーワード】風 【取得件数】100件" };
-            Pump(() => Rows(form).SequenceEqual(plain));
             Assert.Equal(plain,Rows(form));
             Assert.Equal("データ取得",button.Text);
             Assert.Empty(Directory.GetFiles(".","*.csv"));
