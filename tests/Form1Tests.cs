@@ -20,7 +20,7 @@ namespace SURUGANOKAZE.Tests {
 
         public Form1Tests() {
             Directory.CreateDirectory(dir);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"suruganokaze_system.ini"),Path.Combine(dir,"suruganokaze_system.ini"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Form1Tests).Assembly.Location),"suruganokaze_system.ini"),Path.Combine(dir,"suruganokaze_system.ini"));
             Directory.SetCurrentDirectory(dir);
             server.Start();
         }
