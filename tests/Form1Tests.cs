@@ -198,6 +198,15 @@ namespace SURUGANOKAZE.Tests {
             Assert.Equal("データ取得",button.Text);
         }
 
+        // ゲームを取得件数 getnum で追加し、全選択してデータ取得する
+        static Form1 GetGameData(string getnum) {
+            Form1 form = Open();
+            Add(form,0,"ゲーム",getnum);
+            Find<Button>(form,"button1").PerformClick();
+            GetData(form);
+            return form;
+        }
+
         static string[] Csv(string entry) {
             string[] files = Directory.GetFiles(".",entry + "*.csv");
             Assert.Single(files);
@@ -223,10 +232,7 @@ namespace SURUGANOKAZE.Tests {
 
         [Fact]
         public void GetData_CountStopsAtThePageThatReachesIt() {
-            Form1 form = Open();
-            Add(form,0,"ゲーム","5件");
-            Find<Button>(form,"button1").PerformClick();
-            GetData(form);
+            Form1 form = GetGameData("5件");
             Assert.Equal(Expected(item => item.category == "1",2 * ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】5件"));
             Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】5件 … [ 完了:8件 ]" },Rows(form));
         }
@@ -235,20 +241,14 @@ namespace SURUGANOKAZE.Tests {
         public void GetData_LastPageBelowCount_SavesWhatWasFetched() {
             string ini = File.ReadAllText("suruganokaze_system.ini",ShiftJIS).Replace("ENDPAGE=100","ENDPAGE=3");
             File.WriteAllText("suruganokaze_system.ini",ini,ShiftJIS);
-            Form1 form = Open();
-            Add(form,0,"ゲーム","20件");
-            Find<Button>(form,"button1").PerformClick();
-            GetData(form);
+            Form1 form = GetGameData("20件");
             Assert.Equal(Expected(item => item.category == "1",2 * ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
             form.Dispose();
             File.Delete(Directory.GetFiles(".","*.csv")[0]);
 
             // 最後のページ (2ページ目) を閉じたポートに向ける
             File.WriteAllText("suruganokaze_system.ini",ini.Replace("http://127.0.0.1:18080/search?category","http://127.0.0.1:<PAGE>8080/search?category"),ShiftJIS);
-            form = Open();
-            Add(form,0,"ゲーム","20件");
-            Find<Button>(form,"button1").PerformClick();
-            GetData(form);
+            form = GetGameData("20件");
             Assert.Equal(Expected(item => item.category == "1",ShopServer.PageSize),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
         }
 
@@ -256,10 +256,7 @@ namespace SURUGANOKAZE.Tests {
         public void GetData_MoreTitlesThanPrices_Finishes() {
             // ページの <title> も拾うので、販売名が値段より1つ多い
             File.WriteAllText("suruganokaze_system.ini",File.ReadAllText("suruganokaze_system.ini",ShiftJIS).Replace("GETTITLE=<p class=\"title\">(?<title>[^<]*)</p>","GETTITLE=title\"?>(?<title>[^<]+)<"),ShiftJIS);
-            Form1 form = Open();
-            Add(form,0,"ゲーム","20件");
-            Find<Button>(form,"button1").PerformClick();
-            GetData(form);
+            Form1 form = GetGameData("20件");
             Assert.Equal(new[] { "【カテゴリ】ゲーム 【取得件数】20件 … [ 完了:10件 ]" },Rows(form));
         }
 
