@@ -130,7 +130,7 @@ namespace SURUGANOKAZE {
                                 comboBox_category.Items.Add(arr_line2[0]);
                                 // Added in the same step as the combo item so that
                                 // comboBox_category and CategoryID indices stay aligned.
-                                CategoryID.Add(arr_line2[1].ToString());
+                                CategoryID.Add(arr_line2[1]);
                             }
                             break;
                         case "GETNUMSTART":
