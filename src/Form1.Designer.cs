@@ -27,7 +27,7 @@ namespace SURUGANOKAZE {
             this.checkedListBox_main = new System.Windows.Forms.CheckedListBox();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripTextBox1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.ユーザデータ保存ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.終了ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.制作者でっていうToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -66,18 +66,18 @@ namespace SURUGANOKAZE {
             // fileToolStripMenuItem
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripTextBox1,
+            this.ユーザデータ保存ToolStripMenuItem,
             this.終了ToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Size = new System.Drawing.Size(36, 20);
             this.fileToolStripMenuItem.Text = "File";
             // 
-            // toolStripTextBox1
+            // ユーザデータ保存ToolStripMenuItem
             // 
-            this.toolStripTextBox1.Name = "toolStripTextBox1";
-            this.toolStripTextBox1.Size = new System.Drawing.Size(152, 22);
-            this.toolStripTextBox1.Text = "ユーザデータ保存";
-            this.toolStripTextBox1.Click += new System.EventHandler(this.toolStripTextBox1_Click);
+            this.ユーザデータ保存ToolStripMenuItem.Name = "ユーザデータ保存ToolStripMenuItem";
+            this.ユーザデータ保存ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ユーザデータ保存ToolStripMenuItem.Text = "ユーザデータ保存";
+            this.ユーザデータ保存ToolStripMenuItem.Click += new System.EventHandler(this.ユーザデータ保存ToolStripMenuItem_Click);
             // 
             // 終了ToolStripMenuItem
             // 
@@ -243,6 +243,6 @@ namespace SURUGANOKAZE {
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.ToolStripMenuItem 終了ToolStripMenuItem;
         private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.ToolStripMenuItem toolStripTextBox1;
+        private System.Windows.Forms.ToolStripMenuItem ユーザデータ保存ToolStripMenuItem;
     }
 }

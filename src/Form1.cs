@@ -757,7 +757,7 @@ namespace SURUGANOKAZE {
         }
 
         // ファイル保存
-        private void toolStripTextBox1_Click(object sender,EventArgs e) {
+        private void ユーザデータ保存ToolStripMenuItem_Click(object sender,EventArgs e) {
             if (SaveFileUser()) {
                 MessageBox.Show("ユーザデータを保存しました。","完了",MessageBoxButtons.OK,MessageBoxIcon.None);
             }
