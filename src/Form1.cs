@@ -416,7 +416,7 @@ namespace SURUGANOKAZE {
         }
 
         // 終了
-        private void 修了ToolStripMenuItem_Click(object sender,EventArgs e) {
+        private void 終了ToolStripMenuItem_Click(object sender,EventArgs e) {
             Close();
         }
 
