@@ -40,7 +40,7 @@ namespace SURUGANOKAZE {
             this.button_getdata = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.button_selectall = new System.Windows.Forms.Button();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -185,22 +185,22 @@ namespace SURUGANOKAZE {
             this.label2.TabIndex = 10;
             this.label2.Text = "取得件数";
             // 
-            // button1
+            // button_selectall
             // 
-            this.button1.Location = new System.Drawing.Point(186, 83);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(81, 20);
-            this.button1.TabIndex = 11;
-            this.button1.Text = "全選択";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.button_selectall.Location = new System.Drawing.Point(186, 83);
+            this.button_selectall.Name = "button_selectall";
+            this.button_selectall.Size = new System.Drawing.Size(81, 20);
+            this.button_selectall.TabIndex = 11;
+            this.button_selectall.Text = "全選択";
+            this.button_selectall.UseVisualStyleBackColor = true;
+            this.button_selectall.Click += new System.EventHandler(this.button_selectall_Click);
             // 
             // Form1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(458, 450);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.button_selectall);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.button_getdata);
@@ -242,7 +242,7 @@ namespace SURUGANOKAZE {
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.ToolStripMenuItem 終了ToolStripMenuItem;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button button_selectall;
         private System.Windows.Forms.ToolStripMenuItem ユーザデータ保存ToolStripMenuItem;
     }
 }

@@ -559,7 +559,7 @@ namespace SURUGANOKAZE {
             button_delete.Enabled = arg_flag;
             checkedListBox_main.Enabled = arg_flag;
             // button_getdata is left enabled so it can act as the cancel button.
-            button1.Enabled = arg_flag;
+            button_selectall.Enabled = arg_flag;
         }
 
         // CSV出力
@@ -739,16 +739,16 @@ namespace SURUGANOKAZE {
         }
 
         // 全選択
-        private void button1_Click(object sender,EventArgs e) {
-            switch (button1.Text) {
+        private void button_selectall_Click(object sender,EventArgs e) {
+            switch (button_selectall.Text) {
                 case "全選択":
-                    button1.Text = "全解除";
+                    button_selectall.Text = "全解除";
                     for (int i = 0; i < checkedListBox_main.Items.Count; i++) {
                         checkedListBox_main.SetItemChecked(i,true);
                     }
                     break;
                 case "全解除":
-                    button1.Text = "全選択";
+                    button_selectall.Text = "全選択";
                     for (int i = 0; i < checkedListBox_main.Items.Count; i++) {
                         checkedListBox_main.SetItemChecked(i,false);
                     }

@@ -148,7 +148,7 @@ namespace SURUGANOKAZE.Tests {
             Add(form,0,"ゲーム","5件");
             Add(form,1,"風","5件");
             CheckedListBox list = Find<CheckedListBox>(form,"checkedListBox_main");
-            Button button = Find<Button>(form,"button1");
+            Button button = Find<Button>(form,"button_selectall");
             button.PerformClick();
             Assert.Equal(2,list.CheckedItems.Count);
             Assert.Equal("全解除",button.Text);
@@ -202,7 +202,7 @@ namespace SURUGANOKAZE.Tests {
         static Form1 GetGameData(string getnum) {
             Form1 form = Open();
             Add(form,0,"ゲーム",getnum);
-            Find<Button>(form,"button1").PerformClick();
+            Find<Button>(form,"button_selectall").PerformClick();
             GetData(form);
             return form;
         }
@@ -222,7 +222,7 @@ namespace SURUGANOKAZE.Tests {
             Form1 form = Open();
             Add(form,0,"ゲーム","20件");
             Add(form,1,"風","100件");
-            Find<Button>(form,"button1").PerformClick();
+            Find<Button>(form,"button_selectall").PerformClick();
             GetData(form);
             // ゲームは3ページ目で、キーワードは2ページ目 (空) で終わる
             Assert.Equal(Expected(item => item.category == "1",20),Csv("【カテゴリ】ゲーム 【取得件数】20件"));
@@ -265,7 +265,7 @@ namespace SURUGANOKAZE.Tests {
             Form1 form = Open();
             Add(form,0,"ゲーム","100件");
             Add(form,1,"風","100件");
-            Find<Button>(form,"button1").PerformClick();
+            Find<Button>(form,"button_selectall").PerformClick();
             Button button = Find<Button>(form,"button_getdata");
             button.PerformClick();
             Assert.Equal("キャンセル",button.Text);
@@ -290,7 +290,7 @@ namespace SURUGANOKAZE.Tests {
             File.WriteAllText("suruganokaze_system.ini",File.ReadAllText("suruganokaze_system.ini",ShiftJIS).Replace("CheckOnlineURL=http://127.0.0.1:18080/","CheckOnlineURL=http://127.0.0.1:" + port + "/"),ShiftJIS);
             Form1 form = Open();
             Add(form,0,"ゲーム","5件");
-            Find<Button>(form,"button1").PerformClick();
+            Find<Button>(form,"button_selectall").PerformClick();
             Assert.Equal("インターネットに接続できません。",CloseMessageBox(() => Find<Button>(form,"button_getdata").PerformClick()));
             Assert.Equal("データ取得",Find<Button>(form,"button_getdata").Text);
             Assert.Empty(Directory.GetFiles(".","*.csv"));
